@@ -206,7 +206,7 @@ public class RabbitController : MonoBehaviour {
 			i += 1;
 			v = Mathf.Clamp(v-1, 0, 1);
 
-			UndoEvents(path.points[i]);
+			UndoEvents(path.points[i-1]);
 			DoEvents();
 		}
 		// Wraps so the last point interpolates toward point 0.

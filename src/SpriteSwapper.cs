@@ -39,8 +39,8 @@ public class SpriteSwapper : MonoBehaviour {
 		f -= Time.deltaTime * GetSpeed();
 		if (f < 0) {
 			index++;
-			index %= sprites.Length;
-			// Index wraps by sprites.Length, so GetSprites must return at least that many.
+			index %= GetSprites().Length;
+			// Index wraps by the array shown, so every frame of a longer set shows too.
 			GetComponent<SpriteRenderer>().sprite = GetSprites()[index];
 			f = 1;
 		}
