@@ -103,7 +103,6 @@ public class Program {
 
 	static void Main()
 	{
-		Random.InitState(1);
 		Engine.scenes = new string[] { "scene" };
 		SceneManager.sceneLoaded += Build;
 		SceneManager.LoadScene(0);

@@ -199,7 +199,6 @@ public class RabbitController : MonoBehaviour {
 		if (!paused)
 			v += Mathf.Abs(delta.magnitude) * sensitivity * GetSpeedMod();
 
-		RabbitPathPoint[] points = path.points;
 		// At most one point is advanced per frame; the clamp drops progress beyond the next whole
 		// point.
 		if (v > 1) {
@@ -209,6 +208,7 @@ public class RabbitController : MonoBehaviour {
 			UndoEvents(path.points[i-1]);
 			DoEvents();
 		}
+		RabbitPathPoint[] points = path.points;
 		// Wraps so the last point interpolates toward point 0.
 		int next = (i+1) % points.Length;
 

@@ -136,7 +136,6 @@ namespace UnityEngine {
 
 	public static class Random {
 		static System.Random random = new System.Random();
-		public static void InitState(int seed) { random = new System.Random(seed); }
 		public static float value { get { return (float)random.NextDouble(); } }
 		public static float Range(float min, float max) { return min + value * (max - min); }
 		public static int Range(int min, int max) { return random.Next(min, max); }

@@ -109,6 +109,7 @@ public class GameTests {
 		// On to the next path's nearest point; markers left are hidden and do nothing.
 		Move(0, 260);
 		Assert.False(Program.sign.enabled);
+		Assert.Equal(3, rabbit.transform.position.y);
 		rabbit.paused = true;
 		Move(320, 198);
 		Move(0, 0);
