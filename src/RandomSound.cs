@@ -13,7 +13,7 @@ public class RandomSound : MonoBehaviour {
 		
 		// Overlap lets clips stack; otherwise a call is ignored while a clip is still playing.
 		if (overlap)
-			GetComponent<AudioSource>().PlayOneShot(clips[Random.Range(0, clips.Length)]);
+			source.PlayOneShot(clips[Random.Range(0, clips.Length)]);
 		else if (!source.isPlaying) {
 			source.clip = clips[Random.Range(0, clips.Length)];
 			source.Play();

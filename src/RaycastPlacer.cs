@@ -17,7 +17,7 @@ public class RaycastPlacer : MonoBehaviour {
 		// Casts from the camera through the cursor; on a miss the target stays where it was.
 		if (Physics.Raycast(Camera.main.transform.position, dir, out hit, Mathf.Infinity, layerMask.value)) {
 			// Offset lifts the target off the surface along its normal.
-			target.transform.position = hit.point + hit.normal * offset;
+			target.position = hit.point + hit.normal * offset;
 		}
 	}
 }
